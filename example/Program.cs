@@ -58,9 +58,16 @@ void Run (Action handler)
 		Console.WriteLine(e.GetBaseException().GetType().Name + ": " + e.GetBaseException().Message);
 	}
 	string Path (Transform t) => (t.parent == null ? "" : Path(t.parent) + "/") + t.gameObject.name;
-	foreach (Text text in Object.FindObjectsOfType<Text>())
+	foreach (Text text in Object.FindObjectsOfType<Text>(true))
 	{
-		Show(text, Path(text.transform), text.text);
+		if (text.gameObject.activeInHierarchy)
+		{
+			Show(text, Path(text.transform), text.text);
+		}
+		else
+		{
+			shown.Remove(text); // Shown again when it comes back.
+		}
 	}
 	GameManager gameManager = Object.FindObjectsOfType<GameManager>()[0];
 	List<Card> dealt = new List<Card>();

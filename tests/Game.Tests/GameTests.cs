@@ -62,6 +62,26 @@ public class GameTests
 		return GameObject.Find(player + "/BidPanel/BidButton").GetComponent<Button>().interactable;
 	}
 
+	// Clicks each card twice: the turn player selects it, then plays it.
+	private static void Play (params string[] cardNames)
+	{
+		foreach (string cardName in cardNames)
+		{
+			Click(cardName);
+			Click(cardName);
+		}
+	}
+
+	// Plays the turn player's first card that follows the suit led, or his first card.
+	private string PlayFirstCard (string ledSuit)
+	{
+		GameObject player = GameObject.Find(Shown("TurnPlayerText"));
+		Card card = TheGameManager.PlayerHands[player.GetComponent<PlayerConnectionObject>().PlayerIndex].Values
+				.Select(cardGO => cardGO.GetComponent<Card>()).OrderBy(handCard => handCard.Suit != ledSuit).First();
+		Play(card.gameObject.name);
+		return card.Suit;
+	}
+
 	[Fact]
 	public void FourNamesDealTheCardsAndPlayer1OpensTheBidding ()
 	{
@@ -88,24 +108,66 @@ public class GameTests
 		Bid("Bob", "60");
 		Bid("Cid", "Pass");
 		Bid("Dan", "Pass");
-		Assert.Equal(new[] { true, false, false, false }, Names.Select(CanBid));
-		Bid("Ann", "Pass");
+		Bid("Ann", "65");
+		Assert.Equal(new[] { false, true, false, false }, Names.Select(CanBid));
+		Bid("Bob", "Pass");
 
 		Assert.Null(GameObject.Find("BidPanel"));
-		Assert.Equal("Team 2 - 60", Shown("TeamBidText"));
-		Assert.Equal("Bob", Shown("TurnPlayerText"));
+		Assert.Equal("Team 1 - 65", Shown("TeamBidText"));
+		Assert.Equal("Ann", Shown("TurnPlayerText"));
 	}
 
 	[Fact]
-	public void ThreePassesBeforeAnyBidLeaveTheLastPlayer50 ()
+	public void RoundsFollowSuitAndTrumpWins ()
 	{
 		NamePlayers(Names);
 		Bid("Ann", "Pass");
 		Bid("Bob", "Pass");
 		Bid("Cid", "Pass");
-
 		Assert.Equal("Team 2 - 50", Shown("TeamBidText"));
-		Assert.Equal("Dan", Shown("TurnPlayerText"));
+
+		Play("8 of Clubs", "Jack of Diamonds"); // Dan's lead sets trump; Ann holds a club.
+		Assert.Equal("Clubs", Shown("TrumpSuitText"));
+		Assert.Contains(GameObject.Find("Jack of Diamonds"), TheGameManager.PlayerHands[0].Values);
+		Play("Queen of Clubs", "10 of Clubs", "6 of Clubs");
+		Assert.Equal("Ann", Shown("TurnPlayerText"));
+		Play("King of Hearts", "5 of Clubs", "Ace of Hearts", "6 of Hearts");
+		Assert.Equal("Bob", Shown("TurnPlayerText"));
+	}
+
+	[Fact]
+	public void HandsAreScoredAndTheNextPlayerOpensTheNextHand ()
+	{
+		NamePlayers(Names);
+		for (int hand = 0; hand < 10; hand++)
+		{
+			// Team 1 bids 100 and falls short; Team 2 never bids.
+			int team2Score = int.Parse(Shown("Team2ScoreText"));
+			for (int turn = 0; turn < 4; turn++)
+			{
+				Bid(Names[(hand + turn) % 4], (turn == hand % 2) ? "100" : "Pass");
+			}
+			for (int round = 0; round < 10; round++)
+			{
+				string ledSuit = PlayFirstCard(null);
+				PlayFirstCard(ledSuit);
+				PlayFirstCard(ledSuit);
+				PlayFirstCard(ledSuit);
+			}
+
+			Assert.StartsWith("Team 1 (Bid=100)", Shown("QuestionText"));
+			Assert.Null(GameObject.Find("CancelButton"));
+			Assert.Equal((-100 * (hand + 1)).ToString(), Shown("Team1ScoreText"));
+			if (team2Score >= 100)
+			{
+				Assert.Equal(team2Score.ToString(), Shown("Team2ScoreText"));
+				Assert.EndsWith("Hand Points = 0", Shown("QuestionText"));
+				return;
+			}
+			Click("ConfirmButton");
+			Assert.Equal(Names.Select(name => name == Names[(hand + 1) % 4]), Names.Select(CanBid));
+		}
+		Assert.Fail("Team 2 never reached 100.");
 	}
 
 	[Fact]

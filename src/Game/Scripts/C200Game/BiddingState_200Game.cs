@@ -82,7 +82,7 @@ class BiddingState_200Game : IPlayHandState_200Game
 
 			bool hasNewCurrentBidTurnPlayerBeenFound = false;
 			int numOfTimesPlayerPassed = 0;
-			for (int playerTurnIndex = BidTurnPlayerIndex+1; playerTurnIndex <= (BidTurnPlayerIndex+4); playerTurnIndex++)
+			for (int playerTurnIndex = playerIndex+1; playerTurnIndex <= (playerIndex+4); playerTurnIndex++)
 			{
 				int playerIndexToCheck = playerTurnIndex % 4;
 				if (PlayerBids[playerIndexToCheck] != -1)
