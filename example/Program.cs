@@ -29,16 +29,16 @@ void Handle (string line)
 	{
 		Console.WriteLine("No active object at " + line.Substring(line.IndexOf(' ') + 1));
 	}
-	else if (go.GetComponent<Button>() != null)
+	else if (go.GetComponent<Button>() is Button button)
 	{
-		if (go.GetComponent<Button>().interactable)
+		if (button.interactable)
 		{
-			go.GetComponent<Button>().onClick.Invoke();
+			button.onClick.Invoke();
 		}
 	}
-	else if (go.GetComponent<InputField>() != null)
+	else if (go.GetComponent<InputField>() is InputField inputField)
 	{
-		focused = go.GetComponent<InputField>();
+		focused = inputField;
 	}
 	else
 	{

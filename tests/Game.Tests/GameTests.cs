@@ -21,10 +21,11 @@ public class GameTests
 
 	private static void Click (string path)
 	{
-		Button button = GameObject.Find(path).GetComponent<Button>();
+		GameObject go = GameObject.Find(path);
+		Button button = go.GetComponent<Button>();
 		if (button == null)
 		{
-			GameObject.Find(path).SendMessage("OnMouseDown");
+			go.SendMessage("OnMouseDown");
 		}
 		else if (button.interactable)
 		{

@@ -31,9 +31,13 @@ public class GameManager : MonoBehaviour
 	{
 		InputField nameInputField = InputNameDialog.Instance().NameInputField;
 		GameObject playerGO = PlayerGOs[NumOfNamedPlayers];
+		if (nameInputField.text == "")
+		{
+			return;
+		}
 		foreach (GameObject go in FindObjectsOfType<GameObject>(true))
 		{
-			if ((nameInputField.text == "") || ((go.name == nameInputField.text) && (go != playerGO)))
+			if ((go.name == nameInputField.text) && (go != playerGO))
 			{
 				return;
 			}
