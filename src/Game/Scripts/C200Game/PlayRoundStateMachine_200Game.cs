@@ -76,7 +76,7 @@ class PlayRoundStateMachine_200Game : IPlayHandState_200Game
 			{
 				if (wonCard.HandPoints > 0)
 				{
-					teamHandSummary[teamInfo.Name] = teamHandSummary[teamInfo.Name] + (((Component)wonCard).gameObject).name + "\n";
+					teamHandSummary[teamInfo.Name] = teamHandSummary[teamInfo.Name] + wonCard.gameObject.name + "\n";
 				}
 			}
 			teamHandSummary[teamInfo.Name] = teamHandSummary[teamInfo.Name] +

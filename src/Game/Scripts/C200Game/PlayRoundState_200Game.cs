@@ -89,8 +89,8 @@ class PlayRoundState_200Game : IPlayHandState_200Game
 			// Clear the played cards
 			foreach (Card roundPlayedCard in RoundPlayedCards)
 			{
-				((Component)roundPlayedCard).gameObject.transform.position = GameObject.Find("Deck").transform.position;
-				((Component)roundPlayedCard).gameObject.transform.rotation = GameObject.Find("Deck").transform.rotation;
+				roundPlayedCard.transform.position = GameObject.Find("Deck").transform.position;
+				roundPlayedCard.transform.rotation = GameObject.Find("Deck").transform.rotation;
 			}
 
 			PlayRoundState_200Game nextRoundState = new PlayRoundState_200Game(TheGameManager, TheHandStateMachine, RoundWinnerPlayerIndex, RoundNumber+1, TeamInfoDict, this, HandCardsWon);
@@ -103,8 +103,8 @@ class PlayRoundState_200Game : IPlayHandState_200Game
 			// Clear the played cards
 			foreach (Card roundPlayedCard in RoundPlayedCards)
 			{
-				((Component)roundPlayedCard).gameObject.transform.position = GameObject.Find("Deck").transform.position;
-				((Component)roundPlayedCard).gameObject.transform.rotation = GameObject.Find("Deck").transform.rotation;
+				roundPlayedCard.transform.position = GameObject.Find("Deck").transform.position;
+				roundPlayedCard.transform.rotation = GameObject.Find("Deck").transform.rotation;
 			}
 		}
 	}
