@@ -18,7 +18,7 @@ class BiddingState_200Game : IPlayHandState_200Game
 	private Dictionary<string, List<Card>> HandCardsWon;
 
 	public BiddingState_200Game(GameManager gameManager, PlayRoundStateMachine_200Game handStateMachine, int bidTurnPlayerIndex, SortedDictionary<string, TeamInfo> teamInfoDict, IPlayHandState_200Game previousState, Dictionary<string, List<Card>> handCardsWon)
-	 {
+	{
 		TheGameManager = gameManager;
 		TheHandStateMachine = handStateMachine;
 		TeamInfoDict = teamInfoDict;

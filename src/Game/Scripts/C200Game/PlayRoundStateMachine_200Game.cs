@@ -16,10 +16,8 @@ class PlayRoundStateMachine_200Game : IPlayHandState_200Game
 		TheGameManager = gameManager;
 		TeamInfoDict = teamInfoDict;
 		HandCardsWon = new Dictionary<string, List<Card>>();
-		List<Card> team1Won = new List<Card>();
-								HandCardsWon[TheGameManager.Team1NameText.text] = team1Won;
-		List<Card> team2Won = new List<Card>();
-								HandCardsWon[TheGameManager.Team2NameText.text] = team2Won;
+		HandCardsWon[TheGameManager.Team1NameText.text] = new List<Card>();
+		HandCardsWon[TheGameManager.Team2NameText.text] = new List<Card>();
 
 		CurrentHandState = new BiddingState_200Game(TheGameManager, this, bidTurnPlayerIndex, TeamInfoDict, null, HandCardsWon);
 	}
